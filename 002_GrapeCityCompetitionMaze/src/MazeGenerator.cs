@@ -4,8 +4,6 @@ using GrapeCity.Competition.Maze.Engine;
 using GrapeCity.Competition.Maze.Engine.Maps;
 using GrapeCity.Competition.Maze.Generators;
 
-using MazeClient;
-
 namespace GrapeCity.Competition.Maze
 {
 	/// <summary>

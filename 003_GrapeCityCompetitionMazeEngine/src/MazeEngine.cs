@@ -173,7 +173,7 @@ namespace GrapeCity.Competition.Maze.Engine
 		protected virtual bool OnExplorerMove(MazeExplorer e, Direction direction)
 		{
 			// Stay gives the explorer's current cell.
-			Position current = Position.GetPositionByDirection(e, Direction.Stay);
+			Position current = Position.GetPositionByDirection(e, Direction.None);
 			Position origin  = Position.GetPositionByDirection(e, direction);
 
 			if(Map.IsValidPosition(current) && Map.IsValidPosition(origin))

@@ -229,11 +229,15 @@ namespace GrapeCity.Competition.Maze.Engine
 				e.X = position.X;
 				e.Y = position.Y;
 
-				// Same hash key as reachBlocks; revisits do not add a count.
+				// Same hash key as reachBlocks; revisits do not add a count. Thinkers move on
+				// their own threads, so the check and the add are made under one lock.
 				int ID = position.ToString().GetHashCode();
-				if (!reachBlocks.ContainsKey(ID))
+				lock (reachBlocks)
 				{
-					reachBlocks.Add(ID, position);
+					if (!reachBlocks.ContainsKey(ID))
+					{
+						reachBlocks.Add(ID, position);
+					}
 				}
 
 				MazeElement element = Map.GetElement(position);

@@ -41,7 +41,7 @@ namespace GrapeCity.Competition.Maze.Generators
 					map.SetElement(r, new Path(mapEditor));
 				}
 
-				Position t = Position.GetPositionByDirection(g, Direction.Bottom);
+				Position t = Position.GetPositionByDirection(g, Direction.Down);
 				if (map.IsValidPosition(t) && !map.IsExit(t) && !map.IsEntrance(t))
 				{
 					map.SetElement(t, new Path(mapEditor));

@@ -1,11 +1,6 @@
 using GrapeCity.Competition.Maze.Engine;
-using GrapeCity.Competition.Maze.Engine.Decorator;
-using GrapeCity.Competition.Maze.Engine.Diagnostics;
 using GrapeCity.Competition.Maze.Engine.Elements;
 using GrapeCity.Competition.Maze.Engine.Maps;
-using GrapeCity.Competition.Maze.Engine.Utilities;
-using GrapeCity.Competition.Maze.Engine.Weathers;
-using MazeLib;
 using System.Windows.Forms;
 
 namespace GrapeCity.Competition.Maze.Generators

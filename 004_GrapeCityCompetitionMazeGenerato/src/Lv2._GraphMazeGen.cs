@@ -1,11 +1,6 @@
 using GrapeCity.Competition.Maze.Engine;
-using GrapeCity.Competition.Maze.Engine.Decorator;
-using GrapeCity.Competition.Maze.Engine.Diagnostics;
 using GrapeCity.Competition.Maze.Engine.Elements;
 using GrapeCity.Competition.Maze.Engine.Maps;
-using GrapeCity.Competition.Maze.Engine.Utilities;
-using GrapeCity.Competition.Maze.Engine.Weathers;
-using MazeLib;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -135,7 +130,7 @@ namespace GrapeCity.Competition.Maze.Generators
                         }
                         stepCount++;
 
-                        if (direction != Direction.Center)
+                        if (direction != Direction.None)
                         {
                             var step = Position.GetPositionByDirection(
                                 current, direction);

@@ -134,8 +134,8 @@ namespace GrapeCity.Competition.Maze.EmbeddedEngine
 			// the current one.
 			Position explorerPos = new Position(e);
 			bool moved = base.OnExplorerMove(e, direction);
-			// A successful move in direction X adds no trail step.
-			if (moved && direction != Direction.X)
+			// A successful stay (Direction.None) adds no trail step.
+			if (moved && direction != Direction.None)
 			{
 				lock (explorerFootprint)
 				{

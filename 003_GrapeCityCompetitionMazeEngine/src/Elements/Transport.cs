@@ -12,7 +12,7 @@ namespace GrapeCity.Competition.Maze.Engine.Elements
 		/// Defaults to a copy of the map entrance, so an unset teleport sends explorers back to the
 		/// start.
 		/// </summary>
-		Position m_transportTo  = null;
+		Position m_transportTo;
 
 		public Transport(IMazeMap mazeMap)
 			: base (mazeMap)

@@ -6,9 +6,9 @@ namespace GrapeCity.Competition.Maze.Engine.Explorers
 	{
 		IMazeEngine m_game = null;
 		readonly string m_name = string.Empty;
-		Position m_startPosition = null;
+		Position m_startPosition;
 		string m_thinker = string.Empty;
-		Position m_position = null;
+		Position m_position;
 		int m_steps = 0;
 		int m_looks = 0;
 		int m_blocks = 0;
@@ -43,7 +43,7 @@ namespace GrapeCity.Competition.Maze.Engine.Explorers
 		{
 			get
 			{
-				return Look(Direction.Stay);
+				return Look(Direction.None);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace GrapeCity.Competition.Maze.Engine.Explorers
 
 		public void Stay()
 		{
-			Move(Direction.Stay);
+			Move(Direction.None);
 		}
 
 		public bool Move(Direction direction)
