@@ -108,6 +108,12 @@ namespace GrapeCity.Competition.Maze.Generators
                 Direction lastdir = rnd.Next(100) > 50 ? Direction.Right : Direction.Left;
 
                 Position toexitpos = Position.GetPositionByDirection(curpos, lastdir);
+                // An exit on that edge turns the passage before its first cell.
+                if (!map.IsValidPosition(toexitpos))
+                {
+                    lastdir = lastdir == Direction.Right ? Direction.Left : Direction.Right;
+                    toexitpos = Position.GetPositionByDirection(curpos, lastdir);
+                }
 
                 do
                 {
