@@ -118,8 +118,9 @@ namespace GrapeCity.Competition.Maze.EmbeddedEngine
 
 		protected override void OnRender()
 		{
-			if (this.screen != null) this.screen.Refresh();
-			// Lets the form handle the refresh and input while the game loop runs on this thread.
+			// Moves come in on the thinkers' threads; the screen is refreshed on its own thread.
+			if (this.screen != null) this.screen.Invoke(new MethodInvoker(this.screen.Refresh));
+			// Lets the form handle input while the game loop runs on this thread.
 			System.Windows.Forms.Application.DoEvents();
 		}
 
