@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using GrapeCity.Competition.Maze.Engine;
 using GrapeCity.Competition.Maze.Engine.Elements;
 using GrapeCity.Competition.Maze.Engine.Explorers;
@@ -20,6 +21,31 @@ namespace GrapeCity.Competition.Maze.Tests
 		public void Hear(string name, string message, object information)
 		{
 			lock (Heard) Heard.Add(name + ": " + message);
+		}
+	}
+
+	/// <summary>
+	/// Walks at random and notes every cell it moves into.
+	/// </summary>
+	[Name("Busy")]
+	public class BusyAI : IMazeAI
+	{
+		internal static readonly HashSet<Position> Entered = new HashSet<Position>();
+		internal static int Done;
+
+		public void Initialize() { }
+		public void Terminate() { }
+		public void Hear(string name, string message, object information) { }
+
+		public void Think(IMaze maze, IExplorer explorer)
+		{
+			Random random = new Random(explorer.Name.GetHashCode());
+			for (int i = 0; i < 20000; i++)
+			{
+				if (explorer.Move((Direction)random.Next(4)))
+					lock (Entered) Entered.Add(new Position(explorer.Location));
+			}
+			System.Threading.Interlocked.Increment(ref Done);
 		}
 	}
 
@@ -153,6 +179,21 @@ namespace GrapeCity.Competition.Maze.Tests
 
 			Assert.False(game["a"].Whisper("nobody", "hi", null));
 			Assert.True(game["a"].Whisper("b", "hi", null));
+		}
+
+		[Fact]
+		public void ReachedBlocksCountEveryCellThatExplorersOnManyThreadsEnter()
+		{
+			TestGame game = new TestGame(new MazeMap("wide", 40, 40));
+			game.Interval = 0;
+			for (int i = 0; i < 8; i++)
+				game.CreateExplorer(typeof(BusyAI));
+
+			game.Start();
+			SpinWait.SpinUntil(() => BusyAI.Done == 8, 30000);
+
+			Assert.Equal(8, BusyAI.Done);
+			Assert.Equal(BusyAI.Entered.Count, game.ReachBlocks);
 		}
 
 		[Fact]
