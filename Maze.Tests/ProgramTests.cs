@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
@@ -71,6 +72,20 @@ namespace GrapeCity.Competition.Maze.Tests
 		{
 			if (Console.CanStop) Console.Stop();
 			Form.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// Notes when a file makes one.
+	/// </summary>
+	[Serializable]
+	class NoMaze : IDeserializationCallback
+	{
+		internal static bool Made;
+
+		public void OnDeserialization(object sender)
+		{
+			Made = true;
 		}
 	}
 
@@ -158,6 +173,9 @@ namespace GrapeCity.Competition.Maze.Tests
 				Transport transport = new Transport(map);
 				transport.TransportTo = new Position(3, 1);
 				map.SetElement(2, 2, transport);
+				Trigger trigger = new Trigger(map);
+				trigger.Link(new Position(1, 1));
+				map.SetElement(3, 3, trigger);
 				using (Stream file = File.Create(first))
 					new BinaryFormatter().Serialize(file, map);
 
@@ -169,6 +187,7 @@ namespace GrapeCity.Competition.Maze.Tests
 
 				Assert.False(((Door)map.GetElement(1, 1)).IsLocked);
 				Assert.Equal(new Position(3, 1), ((Transport)map.GetElement(2, 2)).TransportTo);
+				Assert.Equal(new[] { new Position(1, 1) }, ((Trigger)map.GetElement(3, 3)).Doors);
 			}
 		}
 
@@ -182,6 +201,11 @@ namespace GrapeCity.Competition.Maze.Tests
 				window.Console.SaveMaze(maze);
 
 				Assert.False(window.Console.LoadMaze(TempFile("not a maze")));
+				string other = Path.GetTempFileName();
+				using (Stream file = File.Create(other))
+					new BinaryFormatter().Serialize(file, new NoMaze());
+				Assert.False(window.Console.LoadMaze(other));
+				Assert.False(NoMaze.Made);
 
 				Assert.Equal(maze, window.Console.MapFileName);
 				Assert.StartsWith("Maze: kept", window.Console.Status.ToString());

@@ -113,6 +113,7 @@ namespace GrapeCity.Competition.Maze
 			try
 			{
 				IFormatter f = new BinaryFormatter();
+				f.Binder = new MazeMapBinder();
 				using (Stream m = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.Read))
 				{
 					map = (MazeMap)f.Deserialize(m);
@@ -149,9 +150,8 @@ namespace GrapeCity.Competition.Maze
 		{
 			mazeFilename = name;
 			IFormatter f = new BinaryFormatter();
-            Stream m = new FileStream(name, FileMode.Create, FileAccess.Write, FileShare.None);
-            f.Serialize(m, game.MazeMap);
-			m.Close();
+            using (Stream m = new FileStream(name, FileMode.Create, FileAccess.Write, FileShare.None))
+                f.Serialize(m, game.MazeMap);
 		}
 
 
@@ -247,7 +247,7 @@ namespace GrapeCity.Competition.Maze
 			set
 			{
 				recorder = value;
-				if (recorder != null && game != null) game.Recorder = value;
+				if (game != null) game.Recorder = value;
 			}
 		}
 
@@ -269,6 +269,21 @@ namespace GrapeCity.Competition.Maze
 		private void Application_ApplicationExit(object sender, EventArgs e)
 		{
 			SaveSettings();
+		}
+
+		/// <summary>
+		/// A maze file may make only the types of a map: the engine's and MazeLib's own, and a
+		/// trigger's list of door positions.
+		/// </summary>
+		private sealed class MazeMapBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = typeof(MazeMap).Assembly.GetType(typeName) ?? typeof(Position).Assembly.GetType(typeName);
+				if (type == null && typeName == typeof(List<Position>).FullName) type = typeof(List<Position>);
+				if (type == null) throw new SerializationException(typeName + " is no part of a maze.");
+				return type;
+			}
 		}
 	}
 }

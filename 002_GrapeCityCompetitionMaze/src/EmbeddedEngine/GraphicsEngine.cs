@@ -205,6 +205,7 @@ namespace GrapeCity.Competition.Maze.EmbeddedEngine
 			// 320 pixels.
 			screen.Width = cols * mazeSkin.BlockSize;
 			screen.Height = rows * mazeSkin.BlockSize;
+			if (screenCache != null) screenCache.Dispose();
 			screenCache = new Bitmap(screen.Width, screen.Height);
 			Graphics tempg = Graphics.FromImage(screenCache);
 			for (int j = 0; j < rows; j++)
@@ -215,6 +216,7 @@ namespace GrapeCity.Competition.Maze.EmbeddedEngine
 					mazeSkin.PaintElement(tempg, i, j, Map.GetElement(i, j));
 				}
 			}
+			tempg.Dispose();
 		}
 
 		private void PaintFromCache(Graphics g)

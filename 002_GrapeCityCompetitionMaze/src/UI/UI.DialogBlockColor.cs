@@ -404,8 +404,11 @@ namespace GrapeCity.Competition.Maze.UI
 
 		private void buttonReset_Click(object sender, System.EventArgs e)
 		{
+			// Shows the default colours; the skin takes them only on OK.
+			Color[] colors = skin.SkinColors;
 			skin.ResetColor();
 			LoadColors();
+			skin.SkinColors = colors;
 		}
 	}
 }

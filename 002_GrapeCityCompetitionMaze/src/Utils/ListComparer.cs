@@ -23,8 +23,8 @@ namespace GrapeCity.Competition.Maze.Utils
 			PropertyInfo propertyInfo = typeof(T).GetProperty(propertyName,
 				BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
 
-			// Int16, Int32, double and DateTime values compare as numbers or times after a round
-			// trip through their text.
+			// Int16, Int32 and double values compare as numbers after a round trip through their
+			// text; DateTime values compare as they are, to the tick.
 			if (propertyInfo.PropertyType == typeof(Int16))
 			{
 				// A null property value counts as zero for the numeric types.
@@ -88,12 +88,12 @@ namespace GrapeCity.Competition.Maze.Utils
 
 				if (propertyInfo.GetValue(x, null) != null)
 				{
-					xValue = Convert.ToDateTime(propertyInfo.GetValue(x, null).ToString());
+					xValue = (DateTime)propertyInfo.GetValue(x, null);
 				}
 
 				if (propertyInfo.GetValue(y, null) != null)
 				{
-					yValue = Convert.ToDateTime(propertyInfo.GetValue(y, null).ToString());
+					yValue = (DateTime)propertyInfo.GetValue(y, null);
 				}
 
 				return xValue.CompareTo(yValue);
