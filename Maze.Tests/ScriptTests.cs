@@ -88,11 +88,15 @@ End Class
 			Assert.NotNull(FirstAI(Assembly.LoadFile(path)));
 		}
 
-		[Fact]
-		public void ScriptEditorRunsTheScriptsAIInVB()
+		/// <summary>
+		/// Plays the script in the editor that an explorer of the AI Script Editor opens on a 5 by 5
+		/// map, from (2, 2); an idle explorer hears what it says.
+		/// </summary>
+		static TestGame PlayInEditor(string language, string script)
 		{
 			TestGame game = new TestGame(new MazeMap("test", 5, 5, new Position(2, 2), new Position(0, 0)));
-			MazeExplorer explorer = game.CreateExplorer("script", typeof(ScriptEditorAI));
+			game.CreateExplorer("script", typeof(ScriptEditorAI));
+			game.CreateExplorer("ear", typeof(IdleAI));
 			game.Start();
 			Form editor = null;
 			Assert.True(SpinWait.SpinUntil(() => (editor = Application.OpenForms["ScriptEditorDialog"]) != null, 10000));
@@ -100,13 +104,38 @@ End Class
 			editor.BeginInvoke(new MethodInvoker(delegate
 			{
 				ToolStrip tools = GeneratorTests.Find<ToolStrip>(editor, "toolStrip1");
-				ToolStripComboBox language = (ToolStripComboBox)tools.Items["languageToolStripComboBox"];
-				language.SelectedIndex = language.FindStringExact("VB.NET (Visual Studio 2005)");
-				GeneratorTests.Find<TextBox>(editor, "scriptTextBox").Text = VBScript;
+				ToolStripComboBox languages = (ToolStripComboBox)tools.Items["languageToolStripComboBox"];
+				languages.SelectedIndex = languages.FindStringExact(language);
+				GeneratorTests.Find<TextBox>(editor, "scriptTextBox").Text = script;
 				tools.Items["runToolStripButton"].PerformClick();
 			}));
+			return game;
+		}
 
-			Assert.True(SpinWait.SpinUntil(() => explorer.X == 1, 30000));
+		static bool Heard(string text)
+		{
+			lock (IdleAI.Heard) return IdleAI.Heard.Contains(text);
+		}
+
+		[Fact]
+		public void ScriptEditorRunsTheScriptsAIInVB()
+		{
+			TestGame game = PlayInEditor("VB.NET (Visual Studio 2005)", VBScript);
+
+			Assert.True(SpinWait.SpinUntil(() => game["script"].X == 1, 30000));
+			game.Stop();
+		}
+
+		[Fact]
+		public void ScriptThatFailsToInitializeIsNotPlayed()
+		{
+			TestGame game = PlayInEditor("C# 2.0 (Visual Studio 2005)", StartingScript()
+				.Replace("Initialize()\n\t{", "Initialize()\n\t{ throw new Exception(\"init\");")
+				.Replace("// Look around", "explorer.Say(\"thinking\", null); //"));
+
+			Assert.True(SpinWait.SpinUntil(() => Heard("script: Error on intilize IMazeAI instance. - init"), 30000));
+			// Think would come at once, on the same thread.
+			Assert.False(SpinWait.SpinUntil(() => Heard("script: thinking"), 1000));
 			game.Stop();
 		}
 	}

@@ -24,8 +24,8 @@ namespace GrapeCity.Competition.Maze.Debuger
 		/// </summary>
 		public void Think(IMaze maze, IExplorer explorer)
 		{
-			ManualControlDialog dialog = new ManualControlDialog(maze, explorer);
-			dialog.ShowDialog();
+			using (ManualControlDialog dialog = new ManualControlDialog(maze, explorer))
+				dialog.ShowDialog();
 		}
 
 		public void Hear(string name, string message, object information)

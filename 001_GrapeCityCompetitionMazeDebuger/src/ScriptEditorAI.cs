@@ -67,6 +67,7 @@ namespace GrapeCity.Competition.Maze.Debuger
 						catch (Exception ex)
 						{
 							explorer.Say("Error on intilize IMazeAI instance. - " + ex.Message, null);
+							return;
 						}
 
 						try
