@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 using GrapeCity.Competition.Maze.Engine;
 using GrapeCity.Competition.Maze.Engine.Elements;
 using GrapeCity.Competition.Maze.Engine.Explorers;
 using GrapeCity.Competition.Maze.Engine.Maps;
+using GrapeCity.Competition.Maze.Debuger;
 using Xunit;
 
 namespace GrapeCity.Competition.Maze.Tests
@@ -204,6 +206,34 @@ namespace GrapeCity.Competition.Maze.Tests
 			Assert.Equal("Idle(1)", engine.CreateExplorer(typeof(IdleAI)).Name);
 			Assert.Equal("Idle(2)", engine.CreateExplorer(typeof(IdleAI)).Name);
 			Assert.Throws<InvalidOperationException>(() => engine.CreateExplorer("Idle(1)", typeof(IdleAI)));
+		}
+
+		[Fact]
+		public void AnExplorerMadeAgainUnderARemovedNameGetsItsNewAI()
+		{
+			TestGame game = new TestGame(OpenMap());
+			game.CreateExplorer("a", typeof(IdleAI));
+			game.RemoveExplorer("a");
+			game.CreateExplorer("a", typeof(RandomAI));
+			MazeExplorer b = game.CreateExplorer("b", typeof(IdleAI));
+			b.JoinGame(OpenMap().Entrance, game);
+			string message = Guid.NewGuid().ToString();
+
+			b.Say(message, null);
+
+			lock (IdleAI.Heard) Assert.DoesNotContain("b: " + message, IdleAI.Heard);
+		}
+
+		[Fact]
+		public void EveryMoveTakesTheInterval()
+		{
+			MazeExplorer e = TestGame.Start(OpenMap(), "a")["a"];
+			Stopwatch watch = Stopwatch.StartNew();
+
+			for (int i = 0; i < 20; i++)
+				e.Move((Direction)(i % 4));
+
+			Assert.True(watch.ElapsedMilliseconds >= 20 * 20, watch.ElapsedMilliseconds + " ms");
 		}
 
 		[Fact]

@@ -107,7 +107,7 @@ namespace GrapeCity.Competition.Maze.Tests
 				window.Console.Players.Add(new MazePlayer("a", typeof(RandomAI)));
 				window.Console.Players.Add(new MazePlayer("b", typeof(RandomAI)));
 
-				window.Console.Run(25);
+				window.Console.Run(1);
 
 				Assert.True(window.Wait(() => { lock (window.Log) return window.Log.Count == 2; }));
 				Assert.Contains("a: Says: Too easy, I get out!!", window.Log);

@@ -76,13 +76,14 @@ namespace GrapeCity.Competition.Maze.Engine
 			{
 				MazeExplorer explorer = Explorers[name];
 
-				// Detaches the explorer from the engine before dropping it.
+				// Detaches the explorer from the engine before dropping it, with its thinker.
 				if(explorer.InGame)
 				{
 					explorer.LeaveGame();
 				}
 
 				Explorers.Remove(name);
+				Thinkers.Remove(explorer.Thinker);
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace GrapeCity.Competition.Maze.Engine
 		protected void InitialReachs()
 		{
 			totalBlocks = 0;
-			reachBlocks.Clear();
+			lock (reachBlocks) reachBlocks.Clear();
 
 			int width = Map.Width;
 			int height= Map.Height;
@@ -138,10 +138,9 @@ namespace GrapeCity.Competition.Maze.Engine
 			foreach (var e in Explorers.Values)
 			{
 				Thinker thinker;
-				// Returns rather than skipping: one explorer without a thinker stops the loop, so
-				// running stays true.
+				// An explorer without a thinker has nothing to terminate.
 				if (!Thinkers.TryGetValue(e.Thinker, out thinker) || thinker == null)
-					return;
+					continue;
 
 				thinker.Terminate();
 			}
@@ -165,7 +164,7 @@ namespace GrapeCity.Competition.Maze.Engine
 				e.Reset();
 			}
 
-			reachBlocks.Clear();
+			lock (reachBlocks) reachBlocks.Clear();
 		
 			ResetMap();
 		}
@@ -263,11 +262,11 @@ namespace GrapeCity.Competition.Maze.Engine
 				long sp = Time.Milliseconds;
 				OnRender();
 				// Render time is taken off the interval; e.g. interval 25 and render 5 ms leaves
-				// 20, under the 25 ms floor, so no sleep.
+				// a sleep of 20.
 				long ep = Math.Max(0, Time.Milliseconds - sp);
 
 				int t = interval - (int)ep;
-				if (t > 25) 
+				if (t > 0) 
 					System.Threading.Thread.Sleep(t);
 			}
 		}
