@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using GrapeCity.Competition.Maze.Engine;
@@ -135,9 +137,12 @@ namespace GrapeCity.Competition.Maze.Tests
 		public void ManualEditorGeneratesByStyleAndSeedThenReturns()
 		{
 			MazeMap map = new MazeMap("test", 11, 9);
+			Image shown = null;
 			Drive(delegate
 			{
 				Form editor = Application.OpenForms["MazeEditorDialog"];
+				Find<Control>(editor, "editorScreen").Refresh();
+				shown = (Image)typeof(MazeEditorDialog).GetField("m_screenCache", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
 				ToolStrip tools = Find<ToolStrip>(editor, "toolStrip1");
 				ToolStripComboBox style = (ToolStripComboBox)tools.Items["generatorToolStripComboBox"];
 				style.SelectedIndex = style.FindStringExact("Lv2. Straight Maze");
@@ -149,6 +154,8 @@ namespace GrapeCity.Competition.Maze.Tests
 			Assert.True(new ManualMazeEditor().Generate(3, map));
 
 			Assert.Equal(Draw(Generated(typeof(GraphMazeGen), 7, 11, 9)), Draw(map));
+			// The picture drawn before the new maze is let go.
+			Assert.Throws<ArgumentException>(() => shown.Width);
 		}
 
 		[Fact]

@@ -23,8 +23,8 @@ namespace GrapeCity.Competition.Maze.Generators
 
 		public bool Generate(int seed, IMazeMapEditor map)
 		{
-			var form = new MazeEditorDialog(seed, map, skin);
-			form.ShowDialog();
+			using (var form = new MazeEditorDialog(seed, map, skin))
+				form.ShowDialog();
 			return true;
 		}
 	}

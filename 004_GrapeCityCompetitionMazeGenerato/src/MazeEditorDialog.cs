@@ -525,6 +525,7 @@ namespace GrapeCity.Competition.Maze.Generators
 
 				if (m_dirty)
 				{
+					if (m_screenCache != null) m_screenCache.Dispose();
 					m_screenCache = new Bitmap(editorScreen.Width, editorScreen.Height);
 					Graphics g = Graphics.FromImage(m_screenCache);
 
@@ -562,6 +563,7 @@ namespace GrapeCity.Competition.Maze.Generators
 						}
 					}
 
+					g.Dispose();
 					m_dirty = false;
 				}
 
@@ -587,10 +589,12 @@ namespace GrapeCity.Competition.Maze.Generators
 				Pen pen = new Pen(color, 2);
 				pen.CustomEndCap = new System.Drawing.Drawing2D.AdjustableArrowCap(pen.Width * 3, pen.Width * 4, true);
 				g.DrawLine(pen, x * m_blockSize + word, y * m_blockSize + word, to.X * m_blockSize + word, to.Y * m_blockSize + word);
+				pen.Dispose();
 			}
 			else
 			{
-				g.DrawLine(new Pen(color, 2), x * m_blockSize, y * m_blockSize, to.X * m_blockSize, to.Y * m_blockSize);
+				using (Pen pen = new Pen(color, 2))
+					g.DrawLine(pen, x * m_blockSize, y * m_blockSize, to.X * m_blockSize, to.Y * m_blockSize);
 			}
 		}
 
@@ -736,18 +740,21 @@ namespace GrapeCity.Competition.Maze.Generators
                 {
                     dialog = new ElementEditorDialog(element as Door);
                     dialog.ShowDialog(this);
+                    dialog.Dispose();
                     ForceUpdate();
                 }
                 else if (element is Trigger)
                 {
                     dialog = new ElementEditorDialog(element as Trigger, Map);
                     dialog.ShowDialog(this);
+                    dialog.Dispose();
                     ForceUpdate();
                 }
                 else if (element is Transport)
                 {
                     dialog = new ElementEditorDialog(element as Transport, Map);
                     dialog.ShowDialog(this);
+                    dialog.Dispose();
                     ForceUpdate();
                 }
             }

@@ -96,9 +96,9 @@ namespace GrapeCity.Competition.Maze.Generators
                         if (!first)
                         {
                             if (nodestack.Count == 0) break;
-                            // tested is not cleared here, so the popped cell starts with the
-                            // directions used at the dead end already marked.
+                            // The popped cell tries all four directions afresh.
                             curpos = nodestack.Pop();
+                            tested.Clear();
                         }
                     }
                 }
