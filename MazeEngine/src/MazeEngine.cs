@@ -154,12 +154,12 @@ namespace GrapeCity.Competition.Maze.Engine
 		}
 		protected virtual PositionInfo OnExplorerLook(MazeExplorer e, Direction direction)
 		{
-			Position origin      = Position.GetPositionByDirection(e, direction);
+			Position target = Position.GetPositionByDirection(e, direction);
 
 			// Off-map cells and empty cells both read as walls.
-			if(Map.IsValidPosition(origin))
+			if(Map.IsValidPosition(target))
 			{
-				MazeElement item = Map.GetElement(origin);
+				MazeElement item = Map.GetElement(target);
 				if(item != null)
 					return item.ElementInfo;
 			}
@@ -175,21 +175,17 @@ namespace GrapeCity.Competition.Maze.Engine
 		{
 			// Stay gives the explorer's current cell.
 			Position current = Position.GetPositionByDirection(e, Direction.None);
-			Position origin  = Position.GetPositionByDirection(e, direction);
+			Position target  = Position.GetPositionByDirection(e, direction);
 
-			if(Map.IsValidPosition(current) && Map.IsValidPosition(origin))
+			if(Map.IsValidPosition(current) && Map.IsValidPosition(target))
 			{
 				MazeElement current_item = Map.GetElement(current);
-				MazeElement target_item  = Map.GetElement(origin);
+				MazeElement target_item  = Map.GetElement(target);
 
 				if(current_item != null && target_item != null)
 				{
 					// Only tests the move; position and counters are updated by callers.
-					bool cond_01 = target_item.CanExplorerIn(e);
-					bool cond_02 = current_item.CanExplorerOut(e);
-					bool cond_03 = e.CanMove();
-
-					return cond_01 && cond_02 && cond_03;
+					return target_item.CanExplorerIn(e) && current_item.CanExplorerOut(e) && e.CanMove();
 				}
 			}
 

@@ -211,8 +211,7 @@ namespace GrapeCity.Competition.Maze.Engine
 			if(!running)
 				return PositionInfo.Path;
 
-			PositionInfo item = base.OnExplorerLook(e, direction);
-			return item;
+			return base.OnExplorerLook(e, direction);
 		}
 
 		protected override bool OnExplorerMove(MazeExplorer e, Direction direction)
@@ -259,13 +258,13 @@ namespace GrapeCity.Competition.Maze.Engine
 
 			if (interval > 0)
 			{
-				long sp = Time.Milliseconds;
+				long start = Time.Milliseconds;
 				OnRender();
 				// Render time is taken off the interval; e.g. interval 25 and render 5 ms leaves
 				// a sleep of 20.
-				long ep = Math.Max(0, Time.Milliseconds - sp);
+				long elapsed = Math.Max(0, Time.Milliseconds - start);
 
-				int t = interval - (int)ep;
+				int t = interval - (int)elapsed;
 				if (t > 0) 
 					System.Threading.Thread.Sleep(t);
 			}

@@ -67,7 +67,7 @@ namespace GrapeCity.Competition.Maze.Engine.Maps
 			Trace.Assert(exitFlag);
 		}
 
-		#region as IMazeMapStructure implement
+		#region as IMazeMapEditor implement
 
 		public string Name { get { return m_name; } }
 
