@@ -41,10 +41,10 @@ namespace GrapeCity.Competition.Maze.Generators
 					map.SetElement(r, new Path(mapEditor));
 				}
 
-				Position t = Position.GetPositionByDirection(g, Direction.Down);
-				if (map.IsValidPosition(t) && !map.IsExit(t) && !map.IsEntrance(t))
+				Position b = Position.GetPositionByDirection(g, Direction.Down);
+				if (map.IsValidPosition(b) && !map.IsExit(b) && !map.IsEntrance(b))
 				{
-					map.SetElement(t, new Path(mapEditor));
+					map.SetElement(b, new Path(mapEditor));
 				}
 								
 				Position l = Position.GetPositionByDirection(g, Direction.Left);

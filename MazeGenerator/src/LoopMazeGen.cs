@@ -58,8 +58,8 @@ namespace GrapeCity.Competition.Maze.Generators
         /// </summary>
         private static bool CanConnect(MapUtil map, IPosition current)
         {
-            int count = 0;
-            int counter = 0;
+            int openSides = 0;
+            int openCorners = 0;
 
             // Boundary cells are never opened, so the outer wall stays closed.
             if (map.IsBoundary(current) == true)
@@ -69,9 +69,9 @@ namespace GrapeCity.Competition.Maze.Generators
             foreach (var test in close)
             {
                 if (map.IsBlock(test) == false)
-                    count++;
+                    openSides++;
                 if (map.IsExit(test))
-                    count--;
+                    openSides--;
             }
 
 
@@ -79,10 +79,10 @@ namespace GrapeCity.Competition.Maze.Generators
             foreach (var test in corner)
             {
                 if (map.IsBlock(test) == false)
-                    counter++;
+                    openCorners++;
             }
 
-            return count == 2 && counter <= 3;
+            return openSides == 2 && openCorners <= 3;
         }
 
     }

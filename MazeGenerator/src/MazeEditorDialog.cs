@@ -584,11 +584,11 @@ namespace GrapeCity.Competition.Maze.Generators
 			if (m_blockSize > 1)
 			{
 				// Offsets both ends by half a block, so the arrow runs between block centres.
-				// Example: with a block size of 20, word = 10.
-				int word = (int)(2 * 0.25 * m_blockSize);
+				// Example: with a block size of 20, halfBlock = 10.
+				int halfBlock = (int)(2 * 0.25 * m_blockSize);
 				Pen pen = new Pen(color, 2);
 				pen.CustomEndCap = new System.Drawing.Drawing2D.AdjustableArrowCap(pen.Width * 3, pen.Width * 4, true);
-				g.DrawLine(pen, x * m_blockSize + word, y * m_blockSize + word, to.X * m_blockSize + word, to.Y * m_blockSize + word);
+				g.DrawLine(pen, x * m_blockSize + halfBlock, y * m_blockSize + halfBlock, to.X * m_blockSize + halfBlock, to.Y * m_blockSize + halfBlock);
 				pen.Dispose();
 			}
 			else
@@ -610,7 +610,7 @@ namespace GrapeCity.Competition.Maze.Generators
                 int vertical;
                 int horizontal;
 
-                if (blockSizeTrackBar.Value > 64)
+                if (blockSizeTrackBar.Value == blockSizeTrackBar.Maximum)
                 {
                     horizontal = panel1.Width / Map.Width;
                     vertical = panel1.Height / Map.Height;
