@@ -72,8 +72,7 @@ namespace GrapeCity.Competition.Maze.Debuger
                 cp.ReferencedAssemblies.AddRange(ReferencedAssemblies);
 
                 // Build Resules
-                CodeDomProvider cscprovider = CodeDomProvider;
-                results = cscprovider.CompileAssemblyFromSource(cp, sourceCode);
+                results = CodeDomProvider.CompileAssemblyFromSource(cp, sourceCode);
 
                 compileError = GenerateOutputText(results);
             }

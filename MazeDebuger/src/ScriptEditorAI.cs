@@ -108,9 +108,6 @@ namespace GrapeCity.Competition.Maze.Debuger
 			{
 				foreach (Type type in assembly.GetTypes())
 				{
-					System.Reflection.MemberInfo[] members = type.GetMembers();
-					Type[] interfaces = type.GetInterfaces();
-
 					if (type.GetInterface("IMazeAI") == typeof(IMazeAI)) return type;
 				}
 			}

@@ -72,8 +72,7 @@ namespace GrapeCity.Competition.Maze.Debuger
                 {
                     try
                     {
-                        IScriptCompiler compiler = Activator.CreateInstance(type.Type) as IScriptCompiler;
-                        return compiler;
+                        return Activator.CreateInstance(type.Type) as IScriptCompiler;
                     }
                     catch
                     {
